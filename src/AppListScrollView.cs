@@ -17,7 +17,7 @@ public class AppListScrollView : MonoBehaviour
         { 
             // Index i is also the store ID index, so the ID array must share APP_NAMES order and
             // length.
-            GameObject button = Instantiate(appButton) as GameObject;
+            GameObject button = Instantiate(appButton);
 
             // ボタンの下にくっつける
             button.transform.SetParent(content, false);

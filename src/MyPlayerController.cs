@@ -210,7 +210,7 @@ public class MyPlayerController : MonoBehaviour
     {
         // The HUD prefab needs a CircleGageController in its children; the first one found is
         // used. It starts hidden.
-        hudInstance = Instantiate(HUD, HUD.transform.position, HUD.transform.rotation) as GameObject;
+        hudInstance = Instantiate(HUD, HUD.transform.position, HUD.transform.rotation);
         hudComponents = hudInstance.GetComponentsInChildren<CircleGageController>();
         hudController = hudComponents[0].GetComponent<CircleGageController>();
         hudInstance.SetActive(false);

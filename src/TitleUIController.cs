@@ -17,7 +17,7 @@ public class TitleUIController : MonoBehaviour
         HighScoreInitialize();
 
         // The prefab must exist at this path under a Resources folder.
-        GameObject fireVFX = Instantiate(Resources.Load("Prefabs/Fire/Fire_Orange_Living", typeof(GameObject))) as GameObject;
+        Instantiate(Resources.Load("Prefabs/Fire/Fire_Orange_Living", typeof(GameObject)));
     }
 
     void PointInitialize()
