@@ -18,7 +18,7 @@ public class ResultMessage : MonoBehaviour
 
         // The max is excluded, so the index is 0–55; message needs at least 56 lines or indexing
         // throws.
-        randomIndex = int.Parse(UnityEngine.Random.Range(0, 56).ToString());
+        randomIndex = UnityEngine.Random.Range(0, 56);
 
         StartCoroutine("LoadResource");
     }
@@ -27,7 +27,7 @@ public class ResultMessage : MonoBehaviour
     {
         messageText = (Resources.Load("message", typeof(TextAsset)) as TextAsset).text;
         // Splits on \n only; with CRLF line endings each line keeps a trailing \r.
-        messageList = messageText.Split(char.Parse("\n"));
+        messageList = messageText.Split('\n');
 
         SendMessage();
 
