@@ -13,7 +13,6 @@ public class MyPlayerController : MonoBehaviour
     public bool lookingRight = true;
     private AudioSource jumpSE;
     private CircleGageController hudController;
-    private Component[] hudComponents;
     private GameObject hudInstance;
     private GameObject boundary;
     private Rigidbody2D rb2d;
@@ -211,8 +210,7 @@ public class MyPlayerController : MonoBehaviour
         // The HUD prefab needs a CircleGageController in its children; the first one found is
         // used. It starts hidden.
         hudInstance = Instantiate(HUD, HUD.transform.position, HUD.transform.rotation);
-        hudComponents = hudInstance.GetComponentsInChildren<CircleGageController>();
-        hudController = hudComponents[0].GetComponent<CircleGageController>();
+        hudController = hudInstance.GetComponentsInChildren<CircleGageController>()[0];
         hudInstance.SetActive(false);
     }
 }
