@@ -126,7 +126,7 @@ public class GroundController : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(waitTime);
-            GameObject item = GetPoolingObject();
+            GetPoolingObject();
         }
     }
 
