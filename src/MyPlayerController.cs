@@ -48,7 +48,7 @@ public class MyPlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isGrounded != false && Input.GetMouseButtonDown(0))
+        if (isGrounded && Input.GetMouseButtonDown(0))
         {
             Vector2 screenPos = Input.mousePosition;
 
@@ -80,7 +80,7 @@ public class MyPlayerController : MonoBehaviour
             }
         }
         // Clearing isGrounded makes a release count once per landing.
-        if (Input.GetMouseButtonUp(0) && isGrounded != false)
+        if (Input.GetMouseButtonUp(0) && isGrounded)
         {
             isTapButtonUp = true;
             jumpSE.Play();
@@ -101,7 +101,7 @@ public class MyPlayerController : MonoBehaviour
             // at 20%. With jumpForce 300 and gauge 0.5 the force is (±150, 300).
             judgeValue = Mathf.Clamp(judgeValue, 0.2f, 1.0f);
             // Direction comes from the sign of localScale.x, which Flip toggles.
-            rb2d.AddForce(new Vector2(this.jumpForce * Mathf.Sign(transform.localScale.x) * judgeValue, jumpForce));
+            rb2d.AddForce(new Vector2(jumpForce * Mathf.Sign(transform.localScale.x) * judgeValue, jumpForce));
             isTapButtonUp = false;
         }
     }
